@@ -1,0 +1,7 @@
+namespace TinyTeam.UI
+{
+    public class SmallLevelPage : TTUIPage
+    {
+        public SmallLevelPage() : base(UIType.Normal, UIMode.DoNothing, UICollider.None) { }
+    }
+}
