@@ -55,7 +55,7 @@ namespace UnityEngine
             components.Add(component);
             if (component is MonoBehaviour behaviour)
             {
-                Engine.behaviours.Add(behaviour);
+                Engine.unstarted.Add(behaviour);
             }
             return component;
         }
@@ -194,8 +194,8 @@ namespace UnityEngine
 
         private static readonly Stopwatch clock = Stopwatch.StartNew();
         private static readonly List<Routine> routines = new List<Routine>();
-        private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        private static readonly List<Action> updates = new List<Action>();
+        internal static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
 
         internal static double Now
         {
@@ -216,13 +216,20 @@ namespace UnityEngine
 
         private static void Frame()
         {
-            foreach (MonoBehaviour behaviour in behaviours.ToArray())
+            MonoBehaviour[] starting = unstarted.ToArray();
+            unstarted.Clear();
+            foreach (MonoBehaviour behaviour in starting)
             {
-                if (started.Add(behaviour))
+                Method(behaviour, "Start")?.Invoke();
+                Action update = Method(behaviour, "Update");
+                if (update != null)
                 {
-                    Call(behaviour, "Start");
+                    updates.Add(update);
                 }
-                Call(behaviour, "Update");
+            }
+            foreach (Action update in updates.ToArray())
+            {
+                update();
             }
             Input.keyDown = null;
             foreach (Routine routine in routines.ToArray())
@@ -234,9 +241,10 @@ namespace UnityEngine
             }
         }
 
-        private static void Call(MonoBehaviour behaviour, string method)
+        private static Action Method(MonoBehaviour behaviour, string name)
         {
-            behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(behaviour, null);
+            MethodInfo method = behaviour.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+            return method == null ? null : (Action)method.CreateDelegate(typeof(Action), behaviour);
         }
 
         internal static void StartCoroutine(object owner, IEnumerator body)
