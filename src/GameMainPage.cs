@@ -16,7 +16,7 @@ public class GameMainPage : GamePage
     private Button btn_settings;
     private Button btn_freecoins;
 
-    private Text tex_wathcVideoTimes;
+    private Text tex_watchVideoTimes;
     private Text tex_watchVideoRewardCoins;
     private Button btn_watchVideo;
     private Transform btn_watchVideoTime;
@@ -76,7 +76,7 @@ public class GameMainPage : GamePage
         //watch video
         btn_watchVideo = transform.Find("MiddlePanel/Pages/Video/Frame/Button-watch").GetComponent<Button>();
         btn_watchVideoTime = transform.Find("MiddlePanel/Pages/Video/Frame/Button-remain");
-        tex_wathcVideoTimes = transform.Find("MiddlePanel/Pages/Video/Frame/remainTimes").GetComponent<Text>();
+        tex_watchVideoTimes = transform.Find("MiddlePanel/Pages/Video/Frame/remainTimes").GetComponent<Text>();
         tex_watchVideoRewardCoins = transform.Find("MiddlePanel/Pages/Video/Frame/content/Text").GetComponent<Text>();
         tex_watchVideoTime = btn_watchVideoTime.Find("Text").GetComponent<Text>();
 
@@ -131,7 +131,7 @@ public class GameMainPage : GamePage
         tex_watchVideoRewardCoins.text = 20.ToString();
 
         int videos = InitScript.GetFreeCoinsVideoTimes(DateTime.Now);
-        tex_wathcVideoTimes.text = string.Format("{0}/{1}", videos, MAX_WATCH_TIMES);
+        tex_watchVideoTimes.text = string.Format("{0}/{1}", videos, MAX_WATCH_TIMES);
 
 
         if (videos < MAX_WATCH_TIMES && (ADState.hasVideo("main") || Application.isEditor))
@@ -455,7 +455,7 @@ public class GameMainPage : GamePage
     {
         int totalstars = 0;
         int maxLevel = InitScript.GetMaxLevel();
-        int totalStartNeed = maxLevel * 3;
+        int totalStarsNeed = maxLevel * 3;
         for (int i = 0; i <= maxLevel; i++)
         {
             int starCount = InitScript.GetStarCount(i);
@@ -466,7 +466,7 @@ public class GameMainPage : GamePage
             totalstars += starCount;
         }
 
-        starsText.text = totalstars.ToString() + "/" + totalStartNeed.ToString();
+        starsText.text = totalstars.ToString() + "/" + totalStarsNeed.ToString();
     }
 
 }
