@@ -21,7 +21,7 @@ namespace FruitGarden
         }
 
         /// <summary>Resumes the level.</summary>
-        public void ResatrtGame()
+        public void RestartGame()
         {
             isPause = false;
             Debug.Log("Level: resumed");

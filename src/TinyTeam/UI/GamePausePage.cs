@@ -205,9 +205,9 @@ namespace TinyTeam.UI
         public override void Hide()
         {
             base.Hide();
-            // Every way out of the page calls Hide, so leaving it always calls ResatrtGame,
+            // Every way out of the page calls Hide, so leaving it always calls RestartGame,
             // including after Retry and after EndGame in the menu path.
-            FruitGarden.LevelManager.Instance.ResatrtGame();
+            FruitGarden.LevelManager.Instance.RestartGame();
         }
 
         public override void Refresh()
@@ -277,7 +277,7 @@ namespace TinyTeam.UI
             onHide(transform as RectTransform, () =>
             {
                 interaction = true;
-                // Retry runs before Hide, so ResatrtGame inside Hide resumes the level that has
+                // Retry runs before Hide, so RestartGame inside Hide resumes the level that has
                 // just been reset.
                 FruitGarden.LevelManager.Instance.Retry();
                 Hide();
