@@ -311,9 +311,7 @@ public class GameMainPage : GamePage
         #if UNITY_ANDROID
         try
         {
-            AndroidJavaObject VideoAdjaf = AppFacade.Instance.GetManager<SDKManager>("SDKManager").AndroidCall;
-
-            VideoAdjaf.CallStatic("showOffer", taskType, page);
+            AppFacade.Instance.GetManager<SDKManager>("SDKManager").AndroidCall.CallStatic("showOffer", taskType, page);
 
         }
         catch (Exception)
